@@ -1,0 +1,18 @@
+using UnityEngine;
+
+namespace Telrolin.Plugins.GameServices
+{
+	/// <summary>
+	/// Unity components cannot be constructed with new; they are added with AddComponent.
+	/// </summary>
+	public class AmazonGameService : MonoBehaviour
+	{
+		void Start()
+		{
+		}
+
+		void Update()
+		{
+		}
+	}
+}
