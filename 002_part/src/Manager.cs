@@ -1,8 +1,6 @@
 using Microsoft.Xna.Framework;
 using UnityEngine.SceneManagement;
-using FarseerPhysics.Common;
 using FarseerPhysics.Dynamics;
-using FarseerPhysics.Factories;
 using UnityEngine;
 
 /// <summary>

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 namespace Telrolin.Plugins.GameServices
@@ -5,7 +6,7 @@ namespace Telrolin.Plugins.GameServices
 	/// <summary>
 	/// Unity components cannot be constructed with new; they are added with AddComponent.
 	/// </summary>
-	public class AmazonGameService : MonoBehaviour
+	public class AmazonGameService : MonoBehaviour, IGameService
 	{
 		void Start()
 		{
@@ -13,6 +14,26 @@ namespace Telrolin.Plugins.GameServices
 
 		void Update()
 		{
+		}
+
+		public void BuildService()
+		{
+			AGSClient.Init(true, false, false);
+		}
+
+		public void Authenticate(Action<bool> callback)
+		{
+			Social.localUser.Authenticate(callback);
+		}
+
+		public void OpenLeaderboard()
+		{
+			Social.ShowLeaderboardUI();
+		}
+
+		public void SubmitScore(int score, string leaderboardId, Action<bool> callback)
+		{
+			Social.ReportScore(score, leaderboardId, callback);
 		}
 	}
 }
