@@ -187,7 +187,7 @@ public class MainMenu : CanvasBase
                 {
                     CancellInAppPurchasingListeners();
                     // Level select shows by enabling its Canvas. Back re-enables this canvas.
-                    this.gameObject.GetComponent<Canvas>().enabled = true;
+                    this.gameObject.GetComponent<Canvas>().enabled = false;
 					LevelSelectCanvas.enabled = true;
                     break;
                 }

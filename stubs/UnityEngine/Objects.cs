@@ -101,11 +101,15 @@ namespace UnityEngine
 
         public static GameObject Find(string name) => EngineLoop.objects.FirstOrDefault(go => go.name == name && go.activeInHierarchy);
 
-        public static GameObject FindGameObjectWithTag(string tag) => EngineLoop.objects.FirstOrDefault(go => go.tag == tag && go.activeInHierarchy);
+        public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
+
+        public static GameObject[] FindGameObjectsWithTag(string tag) => EngineLoop.objects.Where(go => go.tag == tag && go.activeInHierarchy).ToArray();
 
         /// <summary>Calls the method on every script of this object, private ones included; one argument is converted to the parameter's type.</summary>
         public void SendMessage(string methodName, object value = null)
         {
+            if (components.All(c => EngineLoop.Method(c.GetType(), methodName, value == null ? 0 : 1) == null))
+                Debug.Log("SendMessage " + methodName + " has no receiver!");
             foreach (Component c in components.ToList())
             {
                 MethodInfo method = EngineLoop.Method(c.GetType(), methodName, value == null ? 0 : 1);
