@@ -48,13 +48,16 @@ public static class Program
                 Find(words[1]).SendMessage(words[2], words.Length > 3 ? words[3] : null);
                 break;
             case "hit":
+                Console.WriteLine(ball.name + " touches " + Tagged(words[1]).name);
                 FSWorldComponent.PhysicsWorld.ReportContact(Body(ball), Body(Tagged(words[1])));
                 break;
             case "leave":
                 FSWorldComponent.PhysicsWorld.EndContact(Body(ball), Body(Tagged(words[1])));
                 break;
             case "trigger":
-                Collider collider = GameObject.FindGameObjectsWithTag(words[1]).Select(go => go.GetComponent<Collider>()).First(c => c && c.enabled);
+                Collider collider = GameObject.FindGameObjectsWithTag(words[1]).Select(go => go.GetComponent<Collider>()).FirstOrDefault(c => c && c.enabled)
+                    ?? throw new ArgumentException("no enabled collider tagged " + words[1]);
+                Console.WriteLine(ball.name + " collects " + collider.name);
                 ball.transform.GetChild(0).gameObject.SendMessage("OnTriggerEnter", collider);
                 break;
             case "text":

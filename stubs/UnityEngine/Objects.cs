@@ -79,6 +79,8 @@ namespace UnityEngine
         /// <summary>Becoming active runs Awake (the first time) and OnEnable on the whole tree.</summary>
         public void SetActive(bool value)
         {
+            if (active == value)
+                return;
             active = value;
             if (value && activeInHierarchy)
                 EngineLoop.Build(() => EngineLoop.Wake(this));
