@@ -46,6 +46,8 @@ public class PlayTests : GameTest
         Assert.True(RunUntil(AnyCoinShows, 420));
         Assert.Equal(new[] { "Coin5", "Coin6" }, Object.FindObjectsOfType<Coin>().Where(c => c.IsEnabled).Select(c => c.name));
         Assert.True(Find<Shelf>("Shelf5").IsMoving && Find<Shelf>("Shelf6").IsMoving);
+        Assert.True(RunUntil(() => !Find<Shelf>("Shelf5").IsMoving, 400));
+        Assert.False(Find<Coin>("Coin5").IsEnabled);
     }
 
     [Fact]
