@@ -42,9 +42,9 @@ public class Shelf : MonoBehaviour
         physicsBody.Position = position;
     }
 
-    public GameObject InstantiateBonusObject(GameObject bonusObjectPrefab)
+    public void InstantiateBonusObject(GameObject bonusObjectPrefab)
     {
         Vector3 position = new Vector3(transform.position.x, transform.position.y + bonusOffsetY, transform.position.z);
-        return Instantiate(bonusObjectPrefab, position, Quaternion.identity);
+        Instantiate(bonusObjectPrefab, position, Quaternion.identity);
     }
 }

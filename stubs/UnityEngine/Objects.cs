@@ -15,22 +15,9 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) => o is not null && !o.destroyed;
 
-        public static void Destroy(Object o)
-        {
-            if (o is GameObject go)
-                go.DestroyTree();
-            else if (o is Component c && !(c is Transform))
-            {
-                c.destroyed = true;
-                c.gameObject.components.Remove(c);
-            }
-        }
+        public static void Destroy(Object o) => ((GameObject)o).DestroyTree();
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target as GameObject ?? (target as Component).gameObject;
-            go.kept = true;
-        }
+        public static void DontDestroyOnLoad(Object target) => ((GameObject)target).kept = true;
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
