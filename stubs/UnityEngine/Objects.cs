@@ -97,9 +97,10 @@ namespace UnityEngine
         /// <summary>Calls the method on every script of this object, private ones included; one argument is converted to the parameter's type.</summary>
         public void SendMessage(string methodName, object value = null)
         {
-            if (components.All(c => EngineLoop.Method(c.GetType(), methodName, value == null ? 0 : 1) == null))
+            List<MonoBehaviour> scripts = components.OfType<MonoBehaviour>().ToList();
+            if (scripts.All(c => EngineLoop.Method(c.GetType(), methodName, value == null ? 0 : 1) == null))
                 Debug.Log("SendMessage " + methodName + " has no receiver!");
-            foreach (Component c in components.ToList())
+            foreach (MonoBehaviour c in scripts)
             {
                 MethodInfo method = EngineLoop.Method(c.GetType(), methodName, value == null ? 0 : 1);
                 if (method == null)
