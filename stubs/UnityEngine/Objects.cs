@@ -97,17 +97,17 @@ namespace UnityEngine
         /// <summary>Calls the method on every script of this object, private ones included; one argument is converted to the parameter's type.</summary>
         public void SendMessage(string methodName, object value = null)
         {
-            List<MonoBehaviour> scripts = components.OfType<MonoBehaviour>().ToList();
-            if (scripts.All(c => EngineLoop.Method(c.GetType(), methodName, value == null ? 0 : 1) == null))
+            var receivers = components.OfType<MonoBehaviour>().ToList()
+                .Select(script => (script, method: EngineLoop.Method(script.GetType(), methodName, value == null ? 0 : 1)))
+                .Where(r => r.method != null).ToList();
+            if (receivers.Count == 0)
                 Debug.Log("SendMessage " + methodName + " has no receiver!");
-            foreach (MonoBehaviour c in scripts)
+            foreach ((MonoBehaviour script, MethodInfo method) in receivers)
             {
-                MethodInfo method = EngineLoop.Method(c.GetType(), methodName, value == null ? 0 : 1);
-                if (method == null)
-                    continue;
-                object[] args = value == null ? null : new[] { method.GetParameters()[0].ParameterType.IsInstanceOfType(value)
-                    ? value : Convert.ChangeType(value, method.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
-                method.Invoke(c, args);
+                Type parameter = value == null ? null : method.GetParameters()[0].ParameterType;
+                object[] args = value == null ? null : new[] { parameter.IsInstanceOfType(value)
+                    ? value : Convert.ChangeType(value, parameter, System.Globalization.CultureInfo.InvariantCulture) };
+                method.Invoke(script, args);
             }
         }
 
