@@ -16,7 +16,7 @@ using UnityEngine.UI;
 public static class Scenes
 {
     public const int WorldCount = 2;
-    public const string RemoveAdsProductId = "falldown.removeads";
+    public const string RemoveAdsProductId = "removeads";
 
     private static bool registered;
 

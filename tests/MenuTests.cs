@@ -39,7 +39,7 @@ public class MenuTests : GameTest
     public void RemoveAdsFailsUnpaidAndRemovesAdsWhenPaid()
     {
         Run("frames 1", "send MainMenu ButtonClickAction 3");
-        Assert.Contains("Store: purchase of falldown.removeads declined", Printed);
+        Assert.Contains("Store: purchase of removeads declined", Printed);
         Assert.False(FallDownUtils.AdsRemoved());
         Assert.True(GameObject.Find("RemoveAdsButton").activeSelf);
 

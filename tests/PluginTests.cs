@@ -120,11 +120,11 @@ public class PluginTests : GameTest
     {
         AnalyticsController analytics = AnalyticsController.Instance;
         analytics.LogCurrentScene();
-        analytics.ReportTransaction("falldown.removeads", 0.99m, "USD", "receipt", "signature");
+        analytics.ReportTransaction("removeads", 0.99m, "USD", "receipt", "signature");
         analytics.ReportUserInfo(Gender.Female, 1990);
         analytics.ReportUserId();
         Assert.Contains("Analytics: Scene Loaded Scene=Menu", Printed);
-        Assert.Contains("Analytics: transaction falldown.removeads 0.99 USD", Printed);
+        Assert.Contains("Analytics: transaction removeads 0.99 USD", Printed);
         Assert.Contains("Analytics: birth year 1990", Printed);
         Assert.Contains("Analytics: gender Female", Printed);
         Assert.Contains("Analytics: user id " + SystemInfo.deviceUniqueIdentifier, Printed);
@@ -150,7 +150,7 @@ public class PluginTests : GameTest
         UnityPurchasing.Paid = true;
         store.PurchaseProduct(Scenes.RemoveAdsProductId);
         store.RestoreProducts();
-        Assert.Equal("PaymentDeclined restored bought falldown.removeads bought falldown.removeads restored ", results);
+        Assert.Equal("PaymentDeclined restored bought removeads bought removeads restored ", results);
     }
 
     [Fact]

@@ -11,7 +11,7 @@ namespace Telrolin.Plugins.ExternalServices
 
         public override void PersonalAwake()
         {
-#if UNITY_ANDROID
+#if UNITY_ANDROID || UNITY_AMAZON
             externalService = new AndroidExternalServiceController();
 #elif UNITY_IOS
             externalService = new IosExternalServiceController();
