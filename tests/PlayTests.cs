@@ -125,6 +125,24 @@ public class PlayTests : GameTest
     }
 
     [Fact]
+    public void ClockAndInvisibleLastUntilTheLastPendingOneEnds()
+    {
+        Play();
+        PickUp(Bonus.ClockBonusOBjectType);
+        Run("frames 60");
+        PickUp(Bonus.InvisibleBallBonusObjectType);
+        PickUp(Bonus.ClockBonusOBjectType);
+        Assert.Equal(0.5f, Constants.NumerousConstants.GameSpeed);
+        Run("frames 250");
+        Assert.Equal(0.5f, Constants.NumerousConstants.GameSpeed);
+        Assert.True(Constants.NumerousConstants.InvisibleBonusIsOn);
+        Run("frames 60");
+        Assert.False(Constants.NumerousConstants.InvisibleBonusIsOn);
+        Assert.Equal(2f, Constants.NumerousConstants.GameSpeed);
+        Assert.Equal(1f, Constants.NumerousConstants.ShelvesGenerateTime);
+    }
+
+    [Fact]
     public void InvisibleBallFallsThroughSilentShelvesUntilTheBonusEnds()
     {
         Play();

@@ -41,10 +41,14 @@ public class PluginTests : GameTest
     public void InterstitialAudioPausesTheGameAndTheUsageSwitchStopsCalls()
     {
         AdsController ads = AdsController.Instance;
+        string heard = "";
+        ads.OnVideoStartedEvent += () => heard += "started ";
+        ads.OnVideoEndedEvent += () => heard += "ended";
         HZInterstitialAd.DisplayListener("audio_starting", "default");
         Assert.True(AudioListener.pause);
         HZInterstitialAd.DisplayListener("audio_finished", "default");
         Assert.False(AudioListener.pause);
+        Assert.Equal("started ended", heard);
 
         ads.SetUsegeStatus(false);
         Assert.False(ads.BannerAdIsLoaded);

@@ -18,10 +18,11 @@ public class Character : MonoBehaviour
 
     private Body physicsBody;
     private List<Contact> lastContacts;
-    private BonusObject.BonusObjectType currentBonusObjectType;
+    private Queue<BonusObject.BonusObjectType> pendingBonusObjectTypes = new Queue<BonusObject.BonusObjectType>();
 
-    private float previousGameSpeed;
-    private float previousshelfGenerationTime;
+    // Shared by all balls: saved by the first clock bonus and restored when no ball's clock is pending.
+    private static float previousGameSpeed;
+    private static float previousshelfGenerationTime;
 
     private AudioSource[] audioSources;
     private bool rolling;
@@ -157,9 +158,12 @@ public class Character : MonoBehaviour
                 {
                     case BonusObject.BonusObjectType.ClockBonusOBjectType:
                         // Saved before halving so ResetBonusAction can restore them; e.g. speed 4
-                        // becomes 2 and shelf interval 1.5 becomes 3.
-                        previousGameSpeed = Constants.NumerousConstants.GameSpeed;
-                        previousshelfGenerationTime = Constants.NumerousConstants.ShelvesGenerateTime;
+                        // becomes 2 and shelf interval 1.5 becomes 3. A clock already pending has saved them.
+                        if (!BonusIsPending(BonusObject.BonusObjectType.ClockBonusOBjectType))
+                        {
+                            previousGameSpeed = Constants.NumerousConstants.GameSpeed;
+                            previousshelfGenerationTime = Constants.NumerousConstants.ShelvesGenerateTime;
+                        }
                         Constants.NumerousConstants.GameSpeed = Constants.NumerousConstants.GameSpeed / 2;
                         Constants.NumerousConstants.ShelvesGenerateTime = Constants.NumerousConstants.ShelvesGenerateTime * 2;
                         isUsingBonus = true;
@@ -182,11 +186,10 @@ public class Character : MonoBehaviour
                         break;
                 }
 
-                // ResetBonusAction reads this when its timer fires, so it undoes whichever type
-                // was picked up last.
-                this.currentBonusObjectType = bonusObject.currentBonusObjectType;
+                // Timers share one length, so ResetBonusAction takes the types in pickup order.
                 if (isUsingBonus)
                 {
+                    this.pendingBonusObjectTypes.Enqueue(bonusObject.currentBonusObjectType);
                     this.Invoke("ResetBonusAction", Constants.NumerousConstants.BonusActionTime);
                 }
 
@@ -250,13 +253,23 @@ public class Character : MonoBehaviour
         }
     }
 
+    private bool BonusIsPending(BonusObject.BonusObjectType bonusObjectType)
+    {
+        return System.Array.Exists(GameObject.FindObjectsOfType<Character>(), ball => ball.pendingBonusObjectTypes.Contains(bonusObjectType));
+    }
+
     private void ResetBonusAction()
     {
-        switch (this.currentBonusObjectType)
+        BonusObject.BonusObjectType bonusObjectType = this.pendingBonusObjectTypes.Dequeue();
+        // While the same bonus is pending on any ball, its effect stays until that one's timer.
+        if (BonusIsPending(bonusObjectType))
+            return;
+
+        switch (bonusObjectType)
         {
             case BonusObject.BonusObjectType.ClockBonusOBjectType:              
-                Constants.NumerousConstants.GameSpeed = this.previousGameSpeed;
-                Constants.NumerousConstants.ShelvesGenerateTime = this.previousshelfGenerationTime;
+                Constants.NumerousConstants.GameSpeed = previousGameSpeed;
+                Constants.NumerousConstants.ShelvesGenerateTime = previousshelfGenerationTime;
                 break;
 
             case BonusObject.BonusObjectType.InvisibleBallBonusObjectType:

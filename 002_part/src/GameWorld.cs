@@ -202,6 +202,7 @@ public class GameWorld : Manager
                     if (!shelf.IsMoving)
                     {
                         outGameObject = child.gameObject;
+                        breaked = true;
                         break;
                     }
                 }

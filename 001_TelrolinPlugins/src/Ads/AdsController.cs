@@ -82,6 +82,8 @@ namespace Telrolin.Plugins.Ads
 		private void AdController_OnVideoEndedEvent()
 		{
 			videoAdIsLoaded = false;
+			if (OnVideoEndedEvent != null)
+				OnVideoEndedEvent();
 		}
 
 		/// <summary>
@@ -90,6 +92,8 @@ namespace Telrolin.Plugins.Ads
 		private void AdController_OnVideoStartedEvent()
 		{
 			videoAdIsLoaded = true;
+			if (OnVideoStartedEvent != null)
+				OnVideoStartedEvent();
 		}
 
 		/// <summary>
