@@ -36,10 +36,10 @@ public class BonusObject : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Microsoft.Xna.Framework.FVector2 tempPosition = gameObject.GetComponent<FSBodyComponent>().PhysicsBody.Position;
+        FVector2 tempPosition = gameObject.GetComponent<FSBodyComponent>().PhysicsBody.Position;
         // Rises GameSpeed units per second, so the clock bonus halving GameSpeed also halves this
         // drift.
-        tempPosition = new Microsoft.Xna.Framework.FVector2(tempPosition.X, tempPosition.Y + Constants.NumerousConstants.GameSpeed * Time.deltaTime);
+        tempPosition = new FVector2(tempPosition.X, tempPosition.Y + Constants.NumerousConstants.GameSpeed * Time.deltaTime);
         gameObject.GetComponent<FSBodyComponent>().PhysicsBody.Position = tempPosition;
     }
 }

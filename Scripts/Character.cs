@@ -75,7 +75,7 @@ public class Character : MonoBehaviour
 
     private void RegulateSounds(int audioSourceIndex)
     {
-        Microsoft.Xna.Framework.FVector2 linearVelocity = physicsBody.LinearVelocity;
+        FVector2 linearVelocity = physicsBody.LinearVelocity;
 
         // Uses the larger axis component, not the vector length.
         float maxVelocity = Mathf.Abs(linearVelocity.X) >= Mathf.Abs(linearVelocity.Y) ? Mathf.Abs(linearVelocity.X) :
@@ -90,7 +90,7 @@ public class Character : MonoBehaviour
 
     private void RegulateRollSound(int audioSourceIndex)
     {
-        Microsoft.Xna.Framework.FVector2 linearVelocity = physicsBody.LinearVelocity;
+        FVector2 linearVelocity = physicsBody.LinearVelocity;
         // Only adjusted while moving mostly sideways; otherwise the last roll volume stays.
         if (Mathf.Abs(linearVelocity.X) > Mathf.Abs(linearVelocity.Y))
         {
@@ -105,12 +105,11 @@ public class Character : MonoBehaviour
 
     private void MoveCharacter()
     {
-        float inputAcceleration = 0;
-        inputAcceleration = Input.acceleration.x;
+        float inputAcceleration = Input.acceleration.x;
 
         // Replaces gravity for the whole world: the sideways part opposes the tilt reading, the
         // vertical part stays GameGravity.
-        FSWorldComponent.PhysicsWorld.Gravity = new Microsoft.Xna.Framework.FVector2(-inputAcceleration *
+        FSWorldComponent.PhysicsWorld.Gravity = new FVector2(-inputAcceleration *
                                                              Constants.NumerousConstants.GameGravity,
                                                              Constants.NumerousConstants.GameGravity);
     }

@@ -170,7 +170,7 @@ public class GameWorld : Manager
     private int GetRandomShelfParentIndex()
     {
         // The integer overload excludes the maximum, giving 0 to prefabsLength - 1.
-        return (int)Random.Range(0, prefabsLength);
+        return Random.Range(0, prefabsLength);
     }
 
     /// <summary>

@@ -55,11 +55,10 @@ public class InGameCanvas : CanvasBase
             {
                 for (int i = 0; i < transform.childCount; i++)
                 {
-                    float height = 0;
                     float factor = 1.85f;
                     // The offset is always BannerAdHeights[0] × 1.85. For example, 50 moves the
                     // HUD down 92.5 units.
-                    height = Constants.NumerousConstants.BannerAdHeights[0] * factor;
+                    float height = Constants.NumerousConstants.BannerAdHeights[0] * factor;
                     float newHeight1 = DeviceOptions.IsIpad() ? Constants.NumerousConstants.BannerAdHeights[1] : Constants.NumerousConstants.BannerAdHeights[0];
                     newHeight1 = height;
                     transform.GetChild(i).position = new Vector2(transform.GetChild(i).position.x, uielementsStartPositions[i].y - newHeight1);
